@@ -118,8 +118,8 @@ namespace MyEventSink
 
 		private void Process_attachment(ADODB.Stream stm, string fName, string strFrom, string strDate)
 		{
-
-
+			// Keep the text behind the attachment header
+			File.WriteAllText(@"c:\temp\" + fName, "From: " + strFrom + "\r\nDate: " + strDate + "\r\n\r\n" + stm.ReadText(-1));
 		}
 
 
