@@ -7,7 +7,7 @@ public class ExchEventSinkTests
 {
 	const string Log = @"c:\temp\MyEventSink.log";
 
-	// An item with a .jpg attachment, one named shorter than three characters and a windows-1250 .txt.
+	// Attachments: a .jpg, one named under three characters, a windows-1250 .txt.
 	static string Item()
 	{
 		string part = "--b\r\nContent-Disposition: attachment; filename={0}\r\nContent-Transfer-Encoding: quoted-printable\r\n\r\nko=E8ka\r\n";
