@@ -63,7 +63,7 @@ namespace MyEventSink
 				string sDate;
 
 				// Log the item URL for debugging.
-				FileStream emlFS = new System.IO.FileStream(@"c:\temp\MyEventSink.log", FileMode.OpenOrCreate);
+				FileStream emlFS = new System.IO.FileStream(@"c:\temp\MyEventSink.log", FileMode.Append);
 
 				// Write the the file 
 				byte[] arEml = Encoding.ASCII.GetBytes(bstrURLItem

@@ -23,7 +23,8 @@ public class ExchEventSinkTests
 	{
 		string url = Item();
 		new ExchEventSink().OnSave(null, url, 1);
-		Assert.Equal(url, File.ReadAllText(Log));
+		new ExchEventSink().OnSave(null, "item.eml", 1);
+		Assert.Equal(url + "item.eml", File.ReadAllText(Log));
 	}
 
 	[Fact]
