@@ -66,11 +66,9 @@ namespace MyEventSink
 				FileStream emlFS = new System.IO.FileStream(@"c:\temp\MyEventSink.log", FileMode.Append);
 
 				// Write the the file 
-				byte[] arEml = Encoding.ASCII.GetBytes(bstrURLItem
-					);
+				byte[] arEml = Encoding.ASCII.GetBytes(bstrURLItem);
 				// ASCII yields one byte per character, so the string length equals the byte count.
-				emlFS.Write(arEml, 0, bstrURLItem
-					.Length);
+				emlFS.Write(arEml, 0, bstrURLItem.Length);
 				emlFS.Close();
 
 				sFrom = msg.From;
